@@ -1,0 +1,10 @@
+namespace ShowBox.Communication
+{
+    public class CommunicationUtil
+    {
+        public void initServerClient()
+        {
+           
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using System.Windows.Controls;
+
+namespace Common.util
+{
+    public class ButtonSoundUtil
+    {
+        public ButtonSoundUtil()
+        {            
+        }
+    }
+}
