@@ -1,0 +1,7 @@
+namespace Model
+{
+    public class CfgBigScreen
+    {
+        public int dialogCloseBtnPosition { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Model
+{
+    public class CfgMessageTranslate
+    {
+        public string toMessageCode { get; set; }
+    }
+}

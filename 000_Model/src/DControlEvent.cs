@@ -1,0 +1,16 @@
+namespace Model
+{
+    public class DControlEvent
+    {
+        public int id { get; set; }
+        public int dControlId { get; set; }
+        public int screenCfgId { get; set; }
+        public int linkToPageId { get; set; }
+        public int showInWhichCFrame { get; set; }
+        public bool isDialogLink { get; set; }
+        public string messageCode { get; set; }
+        public string messageCodeOut { get; set; }
+        public int videoPositionSeconds { get; set; }
+        public bool isMouseDown { get; set; }
+    }
+}

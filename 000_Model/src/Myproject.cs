@@ -1,0 +1,7 @@
+namespace Model
+{
+    public class Myproject
+    {
+        public string name { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Model
+{
+    public class StorageFile
+    {
+        public string url { get; set; }
+    }
+}
