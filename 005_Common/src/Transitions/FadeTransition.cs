@@ -59,7 +59,7 @@ namespace Common.Transitions
 
             // This animates from the current opacity to 0. The default Duration.Automatic resolves
             // to one second for a DoubleAnimation.
-            oldContent.BeginAnimation(OpacityProperty, animation);
+            oldContent.BeginAnimation(UIElement.OpacityProperty, animation);
         }
 
         /// <summary>
@@ -75,7 +75,7 @@ namespace Common.Transitions
             TransitionPresenter transitionElement, ContentPresenter oldContent, ContentPresenter newContent)
         {
             // Clear the opacity animation
-            oldContent.BeginAnimation(OpacityProperty, null);
+            oldContent.BeginAnimation(UIElement.OpacityProperty, null);
         }
         #endregion
     }

@@ -8,14 +8,9 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Interop;
 using System.Windows.Media;
 using System.Windows.Threading;
-using Microsoft.VisualBasic.Devices;
-using Vlc.DotNet.Core;
-using Vlc.DotNet.Core.Interops.Signatures;
-using Vlc.DotNet.Wpf;
 using Path = System.IO.Path;
 using Rectangle = System.Windows.Shapes.Rectangle;
 using Model;
-using WpfAnimatedGif;
 using System.Windows.Media.Animation;
 namespace Common.util {
     //动画工具

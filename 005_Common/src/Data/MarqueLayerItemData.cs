@@ -1,0 +1,8 @@
+using Model.dto;
+
+namespace Common.Data
+{
+    public class MarqueLayerItemData : TurnPictureImagesDto
+    {
+    }
+}

@@ -1,0 +1,6 @@
+using Common.Data;
+
+namespace Common.MQ
+{
+    public delegate void SendMsgHandler(VideoControlMessage msg);
+}
