@@ -74,7 +74,7 @@ CREATE TABLE dPage (
     isTransparent INTEGER DEFAULT 0,
     isBackgroundVideoNoAudio INTEGER DEFAULT 0
 );
--- dControl.type：1 按钮，2 CFrame（框架）
+-- dControl.type：1 按钮，2 CFrame（框架，显示linkToPageId所指的页面）；opacity为百分比
 CREATE TABLE dControl (
     id INTEGER PRIMARY KEY AUTOINCREMENT,
     pageId INTEGER DEFAULT 0,
@@ -95,7 +95,7 @@ CREATE TABLE dControl (
     linkToWeb TEXT,
     storageId INTEGER DEFAULT 0,
     isShowTurnPictureArrow INTEGER DEFAULT 0,
-    opacity INTEGER DEFAULT 0,
+    opacity INTEGER DEFAULT 100,
     parentId INTEGER DEFAULT 0,
     contentWidth INTEGER DEFAULT 0,
     contentHeight INTEGER DEFAULT 0,
@@ -300,4 +300,6 @@ CREATE TABLE storageVideo (
 INSERT INTO cfg (id, screenWidth, screenHeight, manyScreenCommunicationMode) VALUES (1, 1920, 1080, 1);
 INSERT INTO cfgUdp (id, name, ip, port) VALUES (1, 'UDP', '127.0.0.1', 6001);
 INSERT INTO cfgSerialPort (id, name, baudRate, dataBit, parity, stopBits, receiveBitsPerTimes) VALUES (1, 'COM1', 9600, 8, 0, 1, 1);
+INSERT INTO cfgBigScreen (id, dialogCloseBtnPosition) VALUES (1, 0);
+INSERT INTO screenCfg (id, diyName, ip, port, wpfScreenWidth, wpfScreenHeight) VALUES (1, '屏幕1', '127.0.0.1', 6000, 1920, 1080);
 INSERT INTO dPage (id, name, parentId, idx, width, height) VALUES (1, '首页', 0, 1, 1920, 1080);

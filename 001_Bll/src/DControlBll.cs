@@ -12,5 +12,10 @@ namespace Bll
         {
             return dControlDal.getAllCFrame();
         }
+
+        public List<DControl> getByPageId(int pageId)
+        {
+            return dControlDal.getByPageId(pageId);
+        }
     }
 }

@@ -1,5 +1,6 @@
 using Dal;
 using Model;
+using System.Collections.Generic;
 
 namespace Bll
 {
@@ -10,6 +11,11 @@ namespace Bll
         public DControlEvent getByDControlIdScreenCfgIdVideoPositionSeconds(int dControlId, int screenCfgId, int videoPositionSeconds)
         {
             return dControlEventDal.getByDControlIdScreenCfgIdVideoPositionSeconds(dControlId, screenCfgId, videoPositionSeconds);
+        }
+
+        public List<DControlEvent> getByDControlId(int dControlId)
+        {
+            return dControlEventDal.getByDControlId(dControlId);
         }
 
         public DControlEvent insert(DControlEvent dControlEvent)

@@ -17,5 +17,15 @@ namespace Dal
                    };
             return DataToEntity<DControl>.FillModelList(SQLiteHelper.ExecuteQuery(strSql, parameters));
         }
+
+        //页面上的控件，按idx顺序
+        public List<DControl> getByPageId(int pageId)
+        {
+            string strSql = "select * from dControl where pageId=@pageId order by idx,id";
+            SQLiteParameter[] parameters ={
+                   new SQLiteParameter("@pageId",pageId),
+                   };
+            return DataToEntity<DControl>.FillModelList(SQLiteHelper.ExecuteQuery(strSql, parameters));
+        }
     }
 }

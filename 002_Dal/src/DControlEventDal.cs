@@ -1,4 +1,5 @@
 using Model;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.SQLite;
 
@@ -19,6 +20,16 @@ namespace Dal
             if (dt == null || dt.Rows.Count <= 0)
                 return null;
             return DataToEntity<DControlEvent>.FillModel(dt.Rows[0]);
+        }
+
+        //控件的全部事件（每个屏幕一行）
+        public List<DControlEvent> getByDControlId(int dControlId)
+        {
+            string strSql = "select * from dControlEvent where dControlId=@dControlId order by screenCfgId,id";
+            SQLiteParameter[] parameters ={
+                   new SQLiteParameter("@dControlId",dControlId),
+                   };
+            return DataToEntity<DControlEvent>.FillModelList(SQLiteHelper.ExecuteQuery(strSql, parameters));
         }
 
         public int insert(DControlEvent entity)

@@ -93,11 +93,11 @@ namespace ShowBox.Tests
             TestDb.useProject(@"
                 insert into dControl(id,type,content) values (1,2,'左框'),(2,1,'按钮'),(3,2,'右框');
                 insert into cListTemplate(dControlId,templateWidth,isShowTitle) values (7,300,1);
-                insert into screenCfg(id,diyName,ip,port,wpfScreenWidth) values (1,'主屏','127.0.0.1',6000,1920.5);");
+                insert into screenCfg(id,diyName,ip,port,wpfScreenWidth) values (2,'主屏','127.0.0.1',6002,1920.5);");
             Assert.Equal(new[] { "左框", "右框" }, new DControlBll().getAllCFrame().Select(c => c.content));
             Assert.Equal((300, true), (new CListTemplateBll().get(7).templateWidth, new CListTemplateBll().get(7).isShowTitle));
             Assert.Null(new CListTemplateBll().get(1));
-            ScreenCfg screen = new ScreenCfgBll().findAll().Single();
+            ScreenCfg screen = new ScreenCfgBll().findAll().Last();
             Assert.Equal(("主屏", 1920.5), (screen.diyName, screen.wpfScreenWidth));
 
             SQLiteHelper.connectionString = "data source=" + TestDb.create("1");

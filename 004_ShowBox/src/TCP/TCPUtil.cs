@@ -30,11 +30,12 @@ namespace ShowBox.TCP
                     PageTemplate toPageTemplate = ShowBox.manage.PageTemplateUtil.getPageTemplateOfScreen(toScreenFirstPageTemplate, newDControl.showInWhichCFrame, currMainFrame);
                     //跳转页面，注意针对单个控件跳转、依于对话框跳转
                     //单条控件跳转  插入到视图显示上,跳转到相应的控件
-                    if (newDControl.linkToPageId > 0 && newDControl.isDialogLink)
+                    //找不到目标框架时不跳转（与UDPUtil相同）
+                    if (toPageTemplate != null && newDControl.linkToPageId > 0 && newDControl.isDialogLink)
                     {
                         toPageTemplate.insertToPage.insertFrameDialog(newDControl, sender);
                     }
-                    else if (newDControl.linkToPageId > 0)
+                    else if (toPageTemplate != null && newDControl.linkToPageId > 0)
                     {
                         toPageTemplate.insertToPage.linkToPageWithPageSwitchType(newDControl, pageQueryString);
                     }

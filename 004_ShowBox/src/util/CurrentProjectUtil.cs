@@ -1,5 +1,4 @@
 using Bll;
-using Microsoft.Expression.Interactivity.Core;
 using Model;
 using Model.dto;
 using System;
