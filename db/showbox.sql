@@ -74,7 +74,8 @@ CREATE TABLE dPage (
     isTransparent INTEGER DEFAULT 0,
     isBackgroundVideoNoAudio INTEGER DEFAULT 0
 );
--- dControl.type：1 按钮，2 CFrame（框架，显示linkToPageId所指的页面）；opacity为百分比
+-- dControl.type：1 按钮，2 CFrame（框架，显示linkToPageId所指的页面），3 CList（列表），4 MarqueVertical（纵向滚动图片），
+-- 5 StarAround（环绕图片），6 CPassTime（天数），7 打开程序（exePath）；opacity为百分比
 CREATE TABLE dControl (
     id INTEGER PRIMARY KEY AUTOINCREMENT,
     pageId INTEGER DEFAULT 0,
@@ -167,6 +168,7 @@ CREATE TABLE dControl (
     showPart INTEGER DEFAULT 0,
     isShowImagesTitle INTEGER DEFAULT 0
 );
+-- 图片控件的项（turnPictureImages）的事件：dControlEvent.turnPictureImagesId为该项的id
 CREATE TABLE dControlEvent (
     id INTEGER PRIMARY KEY AUTOINCREMENT,
     dControlId INTEGER DEFAULT 0,
@@ -280,6 +282,7 @@ CREATE TABLE storageFile (
 CREATE TABLE storageImage (
     id INTEGER PRIMARY KEY AUTOINCREMENT,
     url TEXT,
+    title TEXT,
     actualWidth INTEGER DEFAULT 0,
     actualHeight INTEGER DEFAULT 0
 );

@@ -12,5 +12,7 @@ namespace Model
         public string messageCodeOut { get; set; }
         public int videoPositionSeconds { get; set; }
         public bool isMouseDown { get; set; }
+        //图片控件的项的事件：该项（turnPictureImages）的id
+        public int turnPictureImagesId { get; set; }
     }
 }

@@ -1,11 +1,14 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using Bll;
 using Common;
 using Common.MQ;
+using Common.control;
 using Common.Transitions;
 using Common.util;
 using Model;
@@ -34,6 +37,7 @@ namespace ShowBox
         private readonly DPageBll dPageBll = new DPageBll();
         private readonly StorageImageBll storageImageBll = new StorageImageBll();
         private readonly DControlBll dControlBll = new DControlBll();
+        private readonly TurnPictureImagesBll turnPictureImagesBll = new TurnPictureImagesBll();
         private readonly DControlAnimationBll dControlAnimationBll = new DControlAnimationBll();
         private readonly DControlEventBll dControlEventBll = new DControlEventBll();
         private readonly ScreenCfgBll screenCfgBll = new ScreenCfgBll();
@@ -54,6 +58,10 @@ namespace ShowBox
             if (dPage.backgroundImageId > 0)
             {
                 container.Background = getImageBrush(dPage.backgroundImageId);
+            }
+            if (dPage.backgroundVideoId > 0)
+            {
+                container.Children.Add(new PageVideo(dPage, mqServer, projectPath));
             }
             Content = container;
             insertToPage = new InsertToPage(this);
@@ -79,17 +87,44 @@ namespace ShowBox
         {
             if (dControl.type == 1)
             {
-                return createButton(dControl);
+                return createButton(dControl, (sender, e) => runEvents(dControl, sender, dControlEventBll.getByDControlId(dControl.id)));
             }
             else if (dControl.type == 2)
             {
                 DPage framePage = dPageBll.get(dControl.linkToPageId);
                 return framePage == null ? null : new CFrame(dControl, framePage, null);
             }
+            else if (dControl.type == 3)
+            {
+                CList cList = new CList(dControl, pageQueryString);
+                cList.CListItemEvent += (link, width, height, point, query, sender) =>
+                    UDPTCPUtil.linkOrSendMessage(link, null, getScreenCfg(), this, mainFrame, sender, query);
+                return cList;
+            }
+            else if (dControl.type == 4)
+            {
+                MarqueVertical marqueVertical = new MarqueVertical(dControl, false, getPictures(dControl), pageCfg, mqServer);
+                marqueVertical.MarqueVerticalItemEvent += (dto, width, height, point, pageId, sender) => runItemEvents(dControl, dto, sender);
+                return marqueVertical;
+            }
+            else if (dControl.type == 5)
+            {
+                StarAround starAround = new StarAround(dControl, getPictures(dControl), false, pageCfg, mqServer);
+                starAround.StarAroundItemEvent += (dto, width, height, point, pageId, sender) => runItemEvents(dControl, dto, sender);
+                return starAround;
+            }
+            else if (dControl.type == 6)
+            {
+                return new CPassTime(dControl, pageCfg);
+            }
+            else if (dControl.type == 7)
+            {
+                return createButton(dControl, (sender, e) => openExe(dControl));
+            }
             return null;
         }
 
-        private Button createButton(DControl dControl)
+        private Button createButton(DControl dControl, RoutedEventHandler click)
         {
             Button button = new Button();
             button.Content = dControl.content;
@@ -100,17 +135,55 @@ namespace ShowBox
             }
             button.PreviewMouseLeftButtonDown += (sender, e) => CurrentProjectUtil.buttonScaleTo95(button);
             button.PreviewMouseLeftButtonUp += (sender, e) => CurrentProjectUtil.playButtonSoundAndScaleTo100(button);
-            button.Click += (sender, e) => runEvents(dControl, button);
+            button.Click += click;
             return button;
+        }
+
+        /// <summary>
+        /// 打开程序；需要时在程序目录中启动CloseApp，传入该程序的进程名，以便关闭它
+        /// </summary>
+        private void openExe(DControl dControl)
+        {
+            if (string.IsNullOrWhiteSpace(dControl.exePath)) return;
+            Process.Start(new ProcessStartInfo(dControl.exePath) { UseShellExecute = true });
+            if (dControl.isShowCloseAppWhenOpenExe)
+            {
+                Process.Start(AppDomain.CurrentDomain.BaseDirectory + "CloseApp.exe", Path.GetFileNameWithoutExtension(dControl.exePath));
+            }
+        }
+
+        //控件的图片：存储图片加上项目路径，内置图片由控件设置
+        private List<TurnPictureImagesDto> getPictures(DControl dControl)
+        {
+            List<TurnPictureImagesDto> list = turnPictureImagesBll.getByDControlId(dControl.id);
+            foreach (TurnPictureImagesDto dto in list)
+            {
+                if (dto.storageImageId > 0) dto.url = projectPath + dto.url;
+            }
+            return list;
+        }
+
+        //点击的图片是链接时，执行该项（turnPictureImagesId）的事件
+        private void runItemEvents(DControl dControl, TurnPictureImagesDto dto, object sender)
+        {
+            if (!dto.isLink) return;
+            runEvents(dControl, sender, dControlEventBll.getByDControlId(dControl.id).FindAll(ev => ev.turnPictureImagesId == dto.id));
+        }
+
+        //本页面所在窗口的屏幕
+        private ScreenCfg getScreenCfg()
+        {
+            Window window = Window.GetWindow(this);
+            return window is PreviewWindow ? ((PreviewWindow)window).screenCfg : ((MainWindow)window).screenCfg;
         }
 
         /// <summary>
         /// 控件的事件，每个屏幕一行：跳转或发送对内消息，再按设置对外发送messageCodeOut
         /// </summary>
-        private void runEvents(DControl dControl, object sender)
+        private void runEvents(DControl dControl, object sender, List<DControlEvent> dControlEventList)
         {
             List<ScreenCfg> screenCfgList = screenCfgBll.findAll();
-            foreach (DControlEvent dControlEvent in dControlEventBll.getByDControlId(dControl.id))
+            foreach (DControlEvent dControlEvent in dControlEventList)
             {
                 ScreenCfg toScreenCfg = screenCfgList.Find(s => s.id == dControlEvent.screenCfgId);
                 if (toScreenCfg == null) continue;

@@ -91,7 +91,7 @@ namespace ShowBox.control
 			{
 				if (cListTemplate.isShowImage)
 				{
-					Image image = Common.util.FrameworkElementUtil.GetChildObject<Image>(canvas, "image");
+					Image image = Common.util.FrameworkElementUtil.GetChildObject<Image>(canvas, "smallImage");
 					if (image != null)
 					{
 						image.Source = null;
