@@ -89,9 +89,11 @@ namespace ShowBox
             frameDialogCanvas.Children.Add(innerCanvas);
             pageTemplate.container.Children.Add(frameDialogCanvas);
 
-            // The dialog grows out of the clicked element; a received link starts at its control's place.
+            // The dialog grows out of the clicked element when it is in this window; otherwise (a
+            // received link, or a click on another screen) it starts at its control's place.
             FrameworkElement element = sender as FrameworkElement;
-            Point start = element != null ? element.TranslatePoint(new Point(0, 0), pageTemplate.container) : new Point(dControl.left, dControl.top);
+            Point start = element != null && element.FindCommonVisualAncestor(pageTemplate.container) != null
+                ? element.TranslatePoint(new Point(0, 0), pageTemplate.container) : new Point(dControl.left, dControl.top);
             startTranslateX = start.X;
             startTranslateY = start.Y;
             TransformGroupUtil.GetTranslateTransform(transformGroup).X = start.X;

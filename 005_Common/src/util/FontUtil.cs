@@ -27,7 +27,7 @@ namespace Common.util
         /// <summary>
         /// 不带#的16进制颜色，6位RGB或8位ARGB；无效时用默认颜色
         /// </summary>
-        public static SolidColorBrush getFontColor(string hex, string defaultHex = "000000")
+        public static SolidColorBrush getFontColor(string hex, string defaultHex)
         {
             Color color;
             if (!tryParseColor(hex, out color)) tryParseColor(defaultHex, out color);
