@@ -70,11 +70,18 @@ namespace ShowBox
             frameDialogBorder.MouseLeftButtonUp += (s, e) => closeFrameDialog();
             frameDialogCanvas.Children.Add(frameDialogBorder);
 
+            // The dialog grows out of the clicked element when it is in this window; otherwise (a
+            // received link, or a click on another screen) it starts at its control's place.
+            FrameworkElement element = sender as FrameworkElement;
+            Point start = element != null && element.FindCommonVisualAncestor(pageTemplate.container) != null
+                ? element.TranslatePoint(new Point(0, 0), pageTemplate.container) : new Point(dControl.left, dControl.top);
+            startTranslateX = start.X;
+            startTranslateY = start.Y;
+
             innerCanvas = new Canvas { Width = dialogCfg.screenWidth, Height = dialogCfg.screenHeight };
             TransformGroup transformGroup = new TransformGroup();
-            ScaleTransform scaleTransform = new ScaleTransform(dControl.width / innerCanvas.Width, dControl.height / innerCanvas.Height);
-            transformGroup.Children.Add(scaleTransform);
-            transformGroup.Children.Add(new TranslateTransform());
+            transformGroup.Children.Add(new ScaleTransform(dControl.width / innerCanvas.Width, dControl.height / innerCanvas.Height));
+            transformGroup.Children.Add(new TranslateTransform(start.X, start.Y));
             transformGroup.Children.Add(new RotateTransform());
             innerCanvas.RenderTransform = transformGroup;
             CFrame frameDialog = new CFrame(dControl, toDPage, null) { Name = "frameDialog", Width = innerCanvas.Width, Height = innerCanvas.Height };
@@ -89,15 +96,6 @@ namespace ShowBox
             frameDialogCanvas.Children.Add(innerCanvas);
             pageTemplate.container.Children.Add(frameDialogCanvas);
 
-            // The dialog grows out of the clicked element when it is in this window; otherwise (a
-            // received link, or a click on another screen) it starts at its control's place.
-            FrameworkElement element = sender as FrameworkElement;
-            Point start = element != null && element.FindCommonVisualAncestor(pageTemplate.container) != null
-                ? element.TranslatePoint(new Point(0, 0), pageTemplate.container) : new Point(dControl.left, dControl.top);
-            startTranslateX = start.X;
-            startTranslateY = start.Y;
-            TransformGroupUtil.GetTranslateTransform(transformGroup).X = start.X;
-            TransformGroupUtil.GetTranslateTransform(transformGroup).Y = start.Y;
             dialogDControl = dControl;
 
             pageTemplate.mqServer.SendMsg(new VideoControlMessage(dControl.id, "pauseScroll"));
