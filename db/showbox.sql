@@ -193,36 +193,6 @@ CREATE TABLE dControlAnimation (
     playTimes INTEGER DEFAULT 0,
     isSameOpacity INTEGER DEFAULT 0
 );
-CREATE TABLE dControlSerialPort (
-    id INTEGER PRIMARY KEY AUTOINCREMENT,
-    dControlId INTEGER DEFAULT 0,
-    name TEXT,
-    baudRate INTEGER DEFAULT 0,
-    dataBit INTEGER DEFAULT 0,
-    parity INTEGER DEFAULT 0,
-    stopBits INTEGER DEFAULT 0,
-    delayMs INTEGER DEFAULT 0,
-    isHex INTEGER DEFAULT 0,
-    messageCode TEXT
-);
-CREATE TABLE dControlTCP (
-    id INTEGER PRIMARY KEY AUTOINCREMENT,
-    dControlId INTEGER DEFAULT 0,
-    ip TEXT,
-    port INTEGER DEFAULT 0,
-    delayMs INTEGER DEFAULT 0,
-    isHex INTEGER DEFAULT 0,
-    messageCode TEXT
-);
-CREATE TABLE dControlUDP (
-    id INTEGER PRIMARY KEY AUTOINCREMENT,
-    dControlId INTEGER DEFAULT 0,
-    ip TEXT,
-    port INTEGER DEFAULT 0,
-    delayMs INTEGER DEFAULT 0,
-    isHex INTEGER DEFAULT 0,
-    messageCode TEXT
-);
 CREATE TABLE turnPictureImages (
     id INTEGER PRIMARY KEY AUTOINCREMENT,
     dControlId INTEGER DEFAULT 0,

@@ -15,7 +15,7 @@ namespace Bll
         }
 
         ///<summary>
-        ///parentId的子页面中的第currPage页（从1开始），pageQueryString不为null时按其关键字过滤
+        ///parentId的子页面中的第currPage页（从1开始）
         ///</summary>
         public List<DPage> getNextPage(int currPage, int pageSize, int parentId, int orderByType, PageQueryString pageQueryString = null)
         {

@@ -28,11 +28,9 @@ namespace Dal
         public List<DPage> getNextPage(int currPage, int pageSize, int parentId, int orderByType, PageQueryString pageQueryString)
         {
             string orderBy = orderByType == 1 ? "createTime desc,id desc" : "idx,id";
-            string strSql = "select * from dPage where parentId=@parentId" + getFilter(pageQueryString) +
-                " order by " + orderBy + " limit @pageSize offset @offset";
+            string strSql = "select * from dPage where parentId=@parentId order by " + orderBy + " limit @pageSize offset @offset";
             SQLiteParameter[] parameters ={
                    new SQLiteParameter("@parentId",parentId),
-                   new SQLiteParameter("@keywords",getKeywords(pageQueryString)),
                    new SQLiteParameter("@pageSize",pageSize),
                    new SQLiteParameter("@offset",(currPage - 1) * pageSize),
                    };
@@ -41,25 +39,12 @@ namespace Dal
 
         public int getPageCount(int pageSize, int parentId, PageQueryString pageQueryString)
         {
-            string strSql = "select count(*) from dPage where parentId=@parentId" + getFilter(pageQueryString);
+            string strSql = "select count(*) from dPage where parentId=@parentId";
             SQLiteParameter[] parameters ={
                    new SQLiteParameter("@parentId",parentId),
-                   new SQLiteParameter("@keywords",getKeywords(pageQueryString)),
                    };
             int count = Convert.ToInt32(SQLiteHelper.ExecuteScalar(strSql, parameters));
             return (count + pageSize - 1) / pageSize;
-        }
-
-        //搜索：关键字匹配页面的cListKeywords或cListAllWords
-        private string getFilter(PageQueryString pageQueryString)
-        {
-            if (pageQueryString == null || string.IsNullOrWhiteSpace(pageQueryString.keywords)) return "";
-            return " and (cListKeywords like @keywords or cListAllWords like @keywords)";
-        }
-
-        private string getKeywords(PageQueryString pageQueryString)
-        {
-            return "%" + pageQueryString?.keywords + "%";
         }
     }
 }

@@ -26,7 +26,6 @@ namespace Dal
         public static List<T> FillModelList(DataTable dt)
         {
             List<T> list = new List<T>();
-            if (dt == null) return list;
             foreach (DataRow row in dt.Rows)
             {
                 list.Add(FillModel(row));

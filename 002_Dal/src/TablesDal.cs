@@ -1,6 +1,7 @@
 using Model;
 using System;
 using System.Collections.Generic;
+using System.Data.SQLite;
 
 namespace Dal
 {
@@ -16,8 +17,11 @@ namespace Dal
 
         public List<Fields> getFields(string tableName, string connectionString)
         {
-            string strSql = "PRAGMA table_info(" + tableName + ")";
-            return DataToEntity<Fields>.FillModelList(SQLiteHelper.ExecuteQuery(connectionString, strSql, null));
+            string strSql = "select * from pragma_table_info(@name)";
+            SQLiteParameter[] parameters ={
+                   new SQLiteParameter("@name",tableName),
+                   };
+            return DataToEntity<Fields>.FillModelList(SQLiteHelper.ExecuteQuery(connectionString, strSql, parameters));
         }
 
         //整段SQL在一个连接、一个命令中执行（ATTACH…DETACH）

@@ -11,12 +11,6 @@ namespace Common
             return int.TryParse(s, out result) ? result : 0;
         }
 
-        public static double ToDouble(string s)
-        {
-            double result;
-            return double.TryParse(s, out result) ? result : 0;
-        }
-
         public static bool isInt(string s)
         {
             int result;

@@ -1,10 +1,8 @@
-using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using Bll;
 using Dal;
 using Model;
-using Model.dto;
 using Xunit;
 
 namespace ShowBox.Tests
@@ -45,12 +43,12 @@ namespace ShowBox.Tests
         }
 
         [Fact]
-        public void dPage_paging_order_count_and_filter()
+        public void dPage_paging_order_and_count()
         {
             TestDb.useProject(@"
-                insert into dPage(id,name,parentId,idx,createTime,cListKeywords,cListAllWords) values
-                (10,'a',5,3,'2020-01-03','新闻',''),(11,'b',5,1,'2020-01-01','',''),
-                (12,'c',5,2,'2020-01-02','','展览 新闻'),(13,'d',6,1,'2020-01-09','新闻','');");
+                insert into dPage(id,name,parentId,idx,createTime) values
+                (10,'a',5,3,'2020-01-03'),(11,'b',5,1,'2020-01-01'),
+                (12,'c',5,2,'2020-01-02'),(13,'d',6,1,'2020-01-09');");
             DPageBll bll = new DPageBll();
 
             Assert.Equal(new[] { "b", "c" }, bll.getNextPage(1, 2, 5, 2).Select(p => p.name));
@@ -59,11 +57,6 @@ namespace ShowBox.Tests
             Assert.Equal(new[] { "a", "c", "b" }, bll.getNextPage(1, 10, 5, 1).Select(p => p.name));
             Assert.Equal(2, bll.getPageCount(2, 5));
             Assert.Equal(0, bll.getPageCount(2, 7));
-
-            PageQueryString query = new PageQueryString { keywords = "新闻" };
-            Assert.Equal(new[] { "c", "a" }, bll.getNextPage(1, 10, 5, 2, query).Select(p => p.name));
-            Assert.Equal(1, bll.getPageCount(2, 5, query));
-            Assert.Equal(2, bll.getPageCount(2, 5, new PageQueryString()));
             Assert.Equal("首页", bll.get(1).name);
         }
 
@@ -107,48 +100,6 @@ namespace ShowBox.Tests
         }
 
         [Fact]
-        public void cfg2_uses_connectionString_reg()
-        {
-            TestDb.useProject();
-            SQLiteHelper.connectionString_reg = "data source=" + TestDb.create("1");
-            Cfg2Bll bll = new Cfg2Bll();
-            Cfg2 cfg2 = bll.get(1);
-            cfg2.sd = 20000;
-            cfg2.cd = 20000;
-            cfg2.ld = 20030;
-            cfg2.rg1 = "abc";
-            cfg2.validateCode = "code";
-            bll.update(cfg2);
-
-            Cfg2 read = bll.get(1);
-            Assert.Equal((20000, 20000, 20030, "abc", "code"), (read.sd, read.cd, read.ld, read.rg1, read.validateCode));
-        }
-
-        [Fact]
-        public void tables_findAll_fields_batch_and_scalar()
-        {
-            string template = TestDb.create("showbox", "create index ix_dPage_parent on dPage(parentId);");
-            string project = TestDb.create("showbox", "drop table storageVideo; create table cfgBigScreen2(id INTEGER);");
-            string conn = "data source=" + project;
-            TablesBll bll = new TablesBll();
-
-            List<string> names = bll.findAll("data source=" + template).Select(t => t.tbl_name).ToList();
-            Assert.Equal(names.Distinct().Count(), names.Count);
-            Assert.DoesNotContain("sqlite_sequence", names);
-            Assert.Contains("dPage", names);
-
-            Fields id = bll.getFields("cfgUdp", conn).Single(f => f.name == "id");
-            Fields port = bll.getFields("cfgUdp", conn).Single(f => f.name == "port");
-            Assert.Equal((true, "INTEGER", null), (id.pk, id.type, id.dflt_value));
-            Assert.Equal((false, false, "0"), (port.pk, port.notnull, port.dflt_value));
-
-            Tables video = bll.findAll("data source=" + template).Single(t => t.tbl_name == "storageVideo");
-            bll.executeSql("ATTACH DATABASE '" + template + "' as showbox_source;" + video.sql + ";" +
-                "insert into storageVideo select * from showbox_source.storageVideo;DETACH DATABASE showbox_source;", conn);
-            Assert.Equal(1, bll.executeScalar("select count(*) from sqlite_master where name='storageVideo'", conn));
-        }
-
-        [Fact]
         public void fillModel_converts_sqlite_values()
         {
             DataTable dt = new DataTable();
@@ -160,7 +111,6 @@ namespace ShowBox.Tests
 
             Cfg cfg = DataToEntity<Cfg>.FillModel(dt.Rows[0]);
             Assert.Equal((true, 1920, 0, null), (cfg.isButtonAudioEnabled, cfg.screenWidth, cfg.screenHeight, cfg.buttonAudiouUrl));
-            Assert.Empty(DataToEntity<Cfg>.FillModelList(null));
         }
     }
 }

@@ -7,6 +7,5 @@ namespace Model.dto
         public string url { get; set; }
         public string storageIdOfMouseDownUrl { get; set; }
         public PageQueryString pageQueryString { get; set; }
-        public string sliderThumbUrl { get; set; }
     }
 }

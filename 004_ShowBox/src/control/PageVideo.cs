@@ -16,8 +16,8 @@ namespace ShowBox.control
     /// </summary>
     public class PageVideo : UserControl
     {
-        private const double StepSeconds = 5;
-        private const double VolumeStep = 0.1;
+        private const double STEP_SECONDS = 5;
+        private const double VOLUME_STEP = 0.1;
         private readonly MediaElement mediaElement = new MediaElement();
         private readonly StorageVideoBll storageVideoBll = new StorageVideoBll();
         private readonly MqServer mqServer;
@@ -66,8 +66,8 @@ namespace ShowBox.control
                 mediaElement.Position = TimeSpan.Zero;
                 mediaElement.Play();
             }
-            else if (code.StartsWith("videoForward")) mediaElement.Position += TimeSpan.FromSeconds(StepSeconds);
-            else if (code.StartsWith("videoBack")) mediaElement.Position -= TimeSpan.FromSeconds(StepSeconds);
+            else if (code.StartsWith("videoForward")) mediaElement.Position += TimeSpan.FromSeconds(STEP_SECONDS);
+            else if (code.StartsWith("videoBack")) mediaElement.Position -= TimeSpan.FromSeconds(STEP_SECONDS);
             else if (code.StartsWith("gotoVideoPosition")) mediaElement.Position = TimeSpan.FromSeconds(DataUtil.ToInt(code.Substring("gotoVideoPosition".Length)));
             else if (code.StartsWith("gotoVideo")) playVideo(storageVideoBll.get(DataUtil.ToInt(code.Substring("gotoVideo".Length))));
             else if (code.StartsWith("gotoPreviousVideo")) playVideo(storageVideoBll.getPreviousVideo(currVideoId));
@@ -75,9 +75,9 @@ namespace ShowBox.control
             else if (code.StartsWith("volumePlus") || code.StartsWith("volumeUp"))
             {
                 mediaElement.IsMuted = false;
-                mediaElement.Volume = Math.Min(1, mediaElement.Volume + VolumeStep);
+                mediaElement.Volume = Math.Min(1, mediaElement.Volume + VOLUME_STEP);
             }
-            else if (code.StartsWith("volumeMinus") || code.StartsWith("volumeDown")) mediaElement.Volume = Math.Max(0, mediaElement.Volume - VolumeStep);
+            else if (code.StartsWith("volumeMinus") || code.StartsWith("volumeDown")) mediaElement.Volume = Math.Max(0, mediaElement.Volume - VOLUME_STEP);
             else if (code.StartsWith("noAudio")) mediaElement.IsMuted = true;
         }
     }

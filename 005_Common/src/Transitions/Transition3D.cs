@@ -15,7 +15,7 @@ namespace Common.Transitions
     public abstract class Transition3D : Transition
     {
         //相机的水平视角
-        private const double FieldOfView = 60;
+        private const double FIELD_OF_VIEW = 60;
 
         protected internal override void BeginTransition(TransitionPresenter transitionElement, ContentPresenter oldContent, ContentPresenter newContent)
         {
@@ -27,10 +27,10 @@ namespace Common.Transitions
 
             // The camera sits in front of the middle of the content plane and looks along +z with
             // y pointing down, so x runs to the right and y downwards as on screen.
-            double distance = size.Width / 2 / Math.Tan(FieldOfView / 2 * Math.PI / 180);
+            double distance = size.Width / 2 / Math.Tan(FIELD_OF_VIEW / 2 * Math.PI / 180);
             viewport.Camera = new PerspectiveCamera(
                 new Point3D(size.Width / 2, size.Height / 2, -distance),
-                new Vector3D(0, 0, 1), new Vector3D(0, -1, 0), FieldOfView);
+                new Vector3D(0, 0, 1), new Vector3D(0, -1, 0), FIELD_OF_VIEW);
             ModelVisual3D light = new ModelVisual3D();
             light.Content = new AmbientLight(Colors.White);
             viewport.Children.Add(light);
