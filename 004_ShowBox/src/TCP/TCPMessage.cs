@@ -45,7 +45,7 @@ namespace ShowBox.TCP
             try
             {
                 tcpClient = new TcpClient();
-                tcpClient.BeginConnect(IPAddress.Parse(this.remoteIp), this.remotePort, new AsyncCallback(connectCallBack), null);
+                tcpClient.BeginConnect(IPAddress.Parse(this.remoteIp), this.remotePort, new AsyncCallback(connectCallBack), tcpClient);
             }
             catch (Exception e)
             {
@@ -56,7 +56,8 @@ namespace ShowBox.TCP
 
         private void connectCallBack(IAsyncResult ar)
         {
-            if (tcpClient == null) return;
+            //重连后，旧连接的回调不再处理
+            if (tcpClient == null || ar.AsyncState != tcpClient) return;
             if (!tcpClient.Connected == true)
             {
                 try
@@ -85,6 +86,8 @@ namespace ShowBox.TCP
                 
                 string restString = "";
                 NetworkStream networkStream = tcpClient.GetStream();
+                //跨两次读取的多字节字符由解码器接上
+                System.Text.Decoder decoder = System.Text.Encoding.UTF8.GetDecoder();
 
                 while (true)
                 {
@@ -95,7 +98,9 @@ namespace ShowBox.TCP
                     if (length > 0)
                     {
 
-                        string restTemp = System.Text.Encoding.UTF8.GetString(outBytes, 0, length);
+                        char[] chars = new char[decoder.GetCharCount(outBytes, 0, length)];
+                        decoder.GetChars(outBytes, 0, length, chars, 0);
+                        string restTemp = new string(chars);
                         restTemp = restTemp.TrimEnd('\0');
                         if (string.IsNullOrWhiteSpace(restTemp))
                         {
@@ -201,14 +206,19 @@ namespace ShowBox.TCP
                         }
 
                     }
+                    else
+                    {
+                        //对方关闭了连接，由重连定时器重新连接
+                        break;
+                    }
 
                     Thread.Sleep(100);
                 }
             
             }
-            catch (Exception)
+            catch (Exception e)
             {
-               
+                Console.WriteLine("TCP接收消息异常：" + e.Message);
             }
            
         }

@@ -18,6 +18,8 @@ namespace ShowBox.TCP
 {
     public class TCPUtil
     {
+        //同一地址的对外连接一次只由一个发送线程查找和建立，不同地址互不等待
+        private static readonly System.Collections.Concurrent.ConcurrentDictionary<string, object> tcpClientOutLocks = new System.Collections.Concurrent.ConcurrentDictionary<string, object>();
 
         public static void sendLinkMessageOrMessageCode(DControl newDControl, string messageCode, ScreenCfg toScreenCfg, PageTemplate currPageTemplate, TransitionPresenter currMainFrame, object sender, PageQueryString pageQueryString = null)
         {
@@ -185,7 +187,9 @@ namespace ShowBox.TCP
 
             if (dControlTCP.delayMs > 0) Thread.Sleep(dControlTCP.delayMs);
 
-            TcpClient tcpClient = getTcpClientOut(dControlTCP.ip, dControlTCP.port);
+            TcpClient tcpClient = null;
+            lock (tcpClientOutLocks.GetOrAdd(dControlTCP.ip + ":" + dControlTCP.port, key => new object()))
+                tcpClient = getTcpClientOut(dControlTCP.ip, dControlTCP.port);
 
             if (tcpClient == null || !IsOnline(tcpClient)) return;
 
@@ -272,9 +276,9 @@ namespace ShowBox.TCP
            
             if (App.localStorage.tcpClientList[key] == null)
             {
+                TcpClient tcpClientTemp = new TcpClient();
                 try
                 {
-                    TcpClient tcpClientTemp = new TcpClient();
                     tcpClientTemp.Connect(IPAddress.Parse(remoteIp), remotePort);
                     App.localStorage.tcpClientList[key] = tcpClientTemp;
 
@@ -282,7 +286,7 @@ namespace ShowBox.TCP
                 catch (Exception e)
                 {
                     Console.WriteLine(e.Message);
-                    App.localStorage.tcpClientList[key]?.Close();
+                    tcpClientTemp.Close();
                     App.localStorage.tcpClientList[key] = null;
                 }
             }
@@ -294,16 +298,16 @@ namespace ShowBox.TCP
                 App.localStorage.tcpClientList[key] = null;
 
 
+                TcpClient tcpClientTemp = new TcpClient();
                 try
                 {
-                    TcpClient tcpClientTemp = new TcpClient();
                     tcpClientTemp.Connect(IPAddress.Parse(remoteIp), remotePort);
                     App.localStorage.tcpClientList[key] = tcpClientTemp;
 
                 }
                 catch (Exception e)
                 {
-                    App.localStorage.tcpClientList[key]?.Close();
+                    tcpClientTemp.Close();
                     App.localStorage.tcpClientList[key] = null;
                     Console.WriteLine(e.Message);
                 }

@@ -41,7 +41,7 @@ namespace ShowBox.TCP
                         TcpClient _client = _listener.AcceptTcpClient();
                         IPEndPoint ep = _client.Client.RemoteEndPoint as IPEndPoint;
                         //获取客户端标识，以标识为主键保存客户端列表
-                        _clients.Add(ep.ToString(), _client);
+                        lock (_clients) _clients.Add(ep.ToString(), _client);
                         //开启线程接受指定客户端消息
                         Thread reciveThread = new Thread(ReciveMessage);
                         reciveThread.Start(_client);
@@ -76,11 +76,20 @@ namespace ShowBox.TCP
                     int length = ns.Read(outBytes, 0, outBytes.Length);
                     if (length > 0)
                     {
-                        //消息发送给客户端
-                        foreach (KeyValuePair<string, TcpClient> outClient in _clients)
+                        //消息发送给客户端；连接与断开要等广播结束，写不进的客户端由它自己的接收线程关闭
+                        lock (_clients)
                         {
-                            NetworkStream streamTemp = outClient.Value.GetStream();
-                            streamTemp.Write(outBytes, 0, length);
+                            foreach (KeyValuePair<string, TcpClient> outClient in _clients)
+                            {
+                                try
+                                {
+                                    NetworkStream streamTemp = outClient.Value.GetStream();
+                                    streamTemp.Write(outBytes, 0, length);
+                                }
+                                catch (Exception)
+                                {
+                                }
+                            }
                         }
                     }
                     else
@@ -98,7 +107,7 @@ namespace ShowBox.TCP
             {
                 //尝试性的关闭连接
                 ns?.Dispose();
-                _clients.Remove(ep.ToString());
+                lock (_clients) _clients.Remove(ep.ToString());
                 //关闭连接
                 client.Close();
             }
@@ -112,9 +121,12 @@ namespace ShowBox.TCP
             {
                 _isAccept = false;
                 _listener.Stop();
-                foreach (TcpClient client in _clients.Values)
+                lock (_clients)
                 {
-                    client.Close();
+                    foreach (TcpClient client in _clients.Values)
+                    {
+                        client.Close();
+                    }
                 }
             }
             catch (Exception e)

@@ -65,6 +65,10 @@ namespace ShowBox.UDP
                     MessageBox.Show("设置 - 屏幕列表 - 编辑，请检查ip是否填写正确\r" + e.Message +
                 e.ErrorCode);
                 }
+                else
+                {
+                    MessageBox.Show(e.Message + e.ErrorCode);
+                }
             }
             catch (Exception e)
             {

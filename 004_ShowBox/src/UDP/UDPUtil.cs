@@ -101,12 +101,21 @@ namespace ShowBox.UDP
             UdpClient udpClient = innerMessageDto.udpClient;
             if (udpClient == null) return;
             if (messageDto == null) return;
-            IPEndPoint ipEp = new IPEndPoint(IPAddress.Parse(messageDto.toIp), messageDto.toPort);
-            string json = Common.util.SerializationUtil.objectToJsonString(messageDto);
-            // Every inner datagram is the UTF-8 JSON followed by a '|' marker.
-            json = json + "|";
-            byte[] data = System.Text.Encoding.UTF8.GetBytes(json);
-            udpClient.Send(data, data.Length, ipEp);
+            // A screen with an empty or bad ip is reported here, on the worker thread, like an
+            // outside send in SendMessageOutThreadFun.
+            try
+            {
+                IPEndPoint ipEp = new IPEndPoint(IPAddress.Parse(messageDto.toIp), messageDto.toPort);
+                string json = Common.util.SerializationUtil.objectToJsonString(messageDto);
+                // Every inner datagram is the UTF-8 JSON followed by a '|' marker.
+                json = json + "|";
+                byte[] data = System.Text.Encoding.UTF8.GetBytes(json);
+                udpClient.Send(data, data.Length, ipEp);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show("UDP发送异常：\r\n" + messageDto.toIp + ":" + messageDto.toPort + "\r\n" + ex.Message);
+            }
         }
 
         public static void sendMessageOut(Model.DControlUDP dControlUDP)

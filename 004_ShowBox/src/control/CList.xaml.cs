@@ -227,12 +227,15 @@ namespace ShowBox.control
 					}
 					catch (InvalidOperationException)
 					{
+						this.mainScrollViewer.ReleaseMouseCapture();
 						return;
 					}
 					this.currDControl.linkToPageId = dPage.id;
 					RaiseEvent(this.currDControl, cListTemplate.templateWidth, cListTemplate.templateHeight, point);
 				}
 			}
+			//点过的项只用一次，之后点空白处不再跳转
+			currItem = null;
 			this.mainScrollViewer.ReleaseMouseCapture();
 		}
 
@@ -286,11 +289,13 @@ namespace ShowBox.control
 				}
 				catch (InvalidOperationException)
 				{
+					this.mainScrollViewer.ReleaseTouchCapture(e.TouchDevice);
 					return;
 				}
 				this.currDControl.linkToPageId = dPage.id;
 				RaiseEvent(this.currDControl, cListTemplate.templateWidth, cListTemplate.templateHeight, point);
 			}
+			currItem = null;
 			this.mainScrollViewer.ReleaseTouchCapture(e.TouchDevice);
 			e.Handled = true;
 		}

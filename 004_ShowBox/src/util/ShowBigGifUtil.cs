@@ -231,15 +231,16 @@ namespace ShowBox.util
                 TranslateTransform tfTmp = new TranslateTransform();
                 // Any transform that is not a group is taken to be the MatrixTransform the touch
                 // behavior leaves after a gesture. Only the offsets and the M11/M22 diagonal are
-                // carried over, so rotation is not kept when closing.
+                // carried over, so rotation is not kept when closing. The scale goes first, as in
+                // the matrix, so the offsets are not scaled again.
                 MatrixTransform mf = (MatrixTransform)innerCanvas.RenderTransform;
                 tfTmp.X = mf.Matrix.OffsetX;
                 tfTmp.Y = mf.Matrix.OffsetY;
-                tg.Children.Add(tfTmp);
                 ScaleTransform scaleTransformTmp = new ScaleTransform();
                 scaleTransformTmp.ScaleX = mf.Matrix.M11;
                 scaleTransformTmp.ScaleY = mf.Matrix.M22;
                 tg.Children.Add(scaleTransformTmp);
+                tg.Children.Add(tfTmp);
                 innerCanvas.RenderTransform = tg;
             }
             ScaleTransform scaleTransform = GetScaleTransform(tg);
