@@ -132,7 +132,7 @@ namespace Common.control
             // The handler removes itself, so this teardown runs only once per control.
             this.Unloaded -= This_Unloaded;
 
-            this.docViewer.SizeChanged -= WordUtil.Word_SizeChanged;
+            this.SizeChanged -= WordUtil.Word_SizeChanged;
 
             //清理阅读引擎对象
             this.docViewer = null;

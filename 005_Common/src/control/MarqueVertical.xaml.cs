@@ -149,6 +149,9 @@ namespace Common.control
             else
             {
                 marque_stackPanel.SetValue(ScrollViewer.VerticalScrollBarVisibilityProperty, ScrollBarVisibility.Hidden);
+                //替换前停掉旧的定时器
+                turnImage_Timer.Tick -= Timer_Turn;
+                turnImage_Timer.Stop();
                 turnImage_Timer = new DispatcherTimer
                 {
                     Interval = TimeSpan.FromMilliseconds(3600000),

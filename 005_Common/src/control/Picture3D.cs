@@ -97,9 +97,9 @@ namespace Common.control
             //generate mesh
             mesh = new MeshGeometry3D();
             // Arc width over radius gives an angle, e.g. width 300 and radius 1000 give 0.3 rad
-            // and a step of 0.06 rad.
-            double dPerW = width / radius / sample_W;
-            double dPerH = height / sample_H;
+            // and, over the 4 steps between 5 vertices, a step of 0.075 rad.
+            double dPerW = width / radius / (sample_W - 1);
+            double dPerH = height / (sample_H - 1);
             for (int i = 0; i < sample_W; i++)
             {
                 for (int j = 0; j < sample_H; j++)

@@ -95,6 +95,8 @@ namespace Common.control
             this.TouchLeave -= this_TouchLeave;
 
             CompositionTarget.Rendering -= CompositionTarget_Rendering;
+            this.SizeChanged -= userControl1_SizeChanged;
+            mqServer.sendMsgEvent -= Client_ReceiveMsgEvent;
 
             foreach (Storyboard item in storyboardList)
             {

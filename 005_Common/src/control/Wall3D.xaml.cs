@@ -363,7 +363,7 @@ namespace Common.control
         public void updateElement(DControl currDControl, bool isDesigner, List<TurnPictureImagesDto> list)
         {
             this.currDControl = currDControl;
-            this.list = list;
+            this.list = TurnPictureUtil.setUrlToDefualtSysimg(list);
 
             loadTimer.Stop();
             rotateTimer.Stop();

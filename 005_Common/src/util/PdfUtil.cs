@@ -63,6 +63,7 @@ namespace Common.util
                 }
                 
             }
+            pdf.Dispose();
         }
     }
 }
