@@ -55,6 +55,13 @@ namespace Common.control
         
         private void this_Loaded(object sender, RoutedEventArgs e)
         {
+            // Unloaded let the book go; loading again takes it back and refills it.
+            if (this.myBook == null)
+            {
+                this.myBook = (Book)this.FindName("myBook");
+                this.loadPageData(images);
+                this.SizeChanged += userControl1_SizeChanged;
+            }
             string pageInfo = getPageNum();
 
             CurrentSheetIndexChangedRaiseEvent(pageInfo);
@@ -98,6 +105,7 @@ namespace Common.control
                 this.myBook.IsEnabled = false;
             }
 
+            this.myBook.CurrentSheetIndexChangedEvent -= myBook_CurrentSheetIndexChangedEvent;
             this.myBook.CurrentSheetIndexChangedEvent += myBook_CurrentSheetIndexChangedEvent;
         }
         private void myBook_CurrentSheetIndexChangedEvent(string pageInfo)

@@ -113,6 +113,12 @@ namespace Common.control
         /// </summary>
         private void This_Unloaded(object sender, RoutedEventArgs e)
         {
+            // The delay timer is stopped too, in case the control unloads before it fires.
+            if (delay_Timer != null)
+            {
+                delay_Timer.Tick -= delay_Timer_Turn;
+                delay_Timer.Stop();
+            }
             // scroll_Timer is null when autoplay is off or when the delay has not fired yet.
             if (scroll_Timer != null)
             {
@@ -181,8 +187,7 @@ namespace Common.control
         /// </summary>
         private void delay_Timer_Turn(object sender1, EventArgs e)
         {
-            // delay_Timer is not stopped on unload, so this check keeps a late tick from touching
-            // a torn-down viewer.
+            // A tick already queued when the control unloads finds the viewer gone.
             if (null == docViewer) return;
 
             DispatcherTimer delayTimer = (DispatcherTimer)sender1; delayTimer.Tick -= delay_Timer_Turn; delayTimer.Stop(); ;

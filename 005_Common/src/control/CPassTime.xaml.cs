@@ -95,6 +95,8 @@ namespace Common.control
 
         public void updateElement(Model.DControl currDControl)
         {
+            //定时器也按新的起始天数计算
+            this.currDControl = currDControl;
             textBlock.FontSize = FontUtil.getFontSize(currDControl.fontSize, 24);
             textBlock.FontFamily = FontUtil.getFontFamily(currDControl.fontFamily, "宋体");
             textBlock.Foreground = FontUtil.getFontColor(currDControl.fontColor, "000000");

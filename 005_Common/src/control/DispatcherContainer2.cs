@@ -41,6 +41,8 @@ namespace Common.control
                 System.Windows.Threading.Dispatcher.Run();
             });
             thread.SetApartmentState(ApartmentState.STA);
+            // A background thread, so its dispatcher loop does not keep the process alive at exit.
+            thread.IsBackground = true;
             thread.Start();
         }
 
@@ -55,11 +57,16 @@ namespace Common.control
             isLoaded = true;
             Thread thread = new Thread(() => doThread(_visualTarget, _hostVisual, url, guid));
             thread.SetApartmentState(ApartmentState.STA);
+            thread.IsBackground = true;
             thread.Start();
         }
 
         private void doThread(VisualTarget _visualTarget, HostVisual _hostVisual, string url, string guid)
         {
+            // The host visual takes one target: the constructor's target is disposed on its own
+            // thread, whose dispatcher then shuts down, before the new one is attached.
+            _visualTarget.Dispatcher.Invoke(() => _visualTarget.Dispose());
+            _visualTarget.Dispatcher.InvokeShutdown();
             _visualTarget = new VisualTarget(_hostVisual);
             DrawingVisual drawingVisual = new DrawingVisual();
             DrawingContext dc = drawingVisual.RenderOpen();

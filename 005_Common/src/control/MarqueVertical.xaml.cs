@@ -137,6 +137,15 @@ namespace Common.control
             //单击跳转url
             if (!isDesign)
             {
+                //updateElement/updateElementAttr再次初始化时，先去掉上次加的事件
+                marque_stackPanel.PreviewMouseDown -= new MouseButtonEventHandler(marque_scrollViewer_PreviewMouseDown);
+                marque_stackPanel.PreviewMouseMove -= new MouseEventHandler(marque_scrollViewer_PreviewMouseMove);
+                marque_stackPanel.PreviewMouseUp -= new MouseButtonEventHandler(marque_scrollViewer_PreviewMouseUp);
+                marque_stackPanel.TouchDown -= new EventHandler<TouchEventArgs>(marque_scrollViewer_PreviewTouchDown);
+                marque_stackPanel.TouchMove -= new EventHandler<TouchEventArgs>(marque_stackPanel_PreviewTouchMove);
+                marque_stackPanel.TouchUp -= new EventHandler<TouchEventArgs>(marque_stackPanel_PreviewTouchUp);
+                marque_stackPanel.ManipulationBoundaryFeedback -= Marque_scrollViewer_ManipulationBoundaryFeedback;
+
                 marque_stackPanel.PreviewMouseDown += new MouseButtonEventHandler(marque_scrollViewer_PreviewMouseDown);
                 marque_stackPanel.PreviewMouseMove += new MouseEventHandler(marque_scrollViewer_PreviewMouseMove);
                 marque_stackPanel.PreviewMouseUp += new MouseButtonEventHandler(marque_scrollViewer_PreviewMouseUp);
@@ -355,22 +364,32 @@ namespace Common.control
                         var tag = (TurnPictureImagesDto)marque_stackPanel.Items[i];
                         string imgUrl = tag.url;
 
-                        var imageBrush = await Task.Run(() =>
+                        //读不出的图片跳过并输出，不影响后面的图片
+                        BitmapImage imageBrush = null;
+                        try
                         {
-                            var bitmap = new BitmapImage();
-                            using (var fs = File.OpenRead(imgUrl))
+                            imageBrush = await Task.Run(() =>
                             {
+                                var bitmap = new BitmapImage();
+                                using (var fs = File.OpenRead(imgUrl))
+                                {
 
-                                bitmap.BeginInit();
-                                bitmap.CacheOption = BitmapCacheOption.OnLoad;
-                                bitmap.StreamSource = fs;
-                                bitmap.DecodePixelWidth = currDControl.width;
+                                    bitmap.BeginInit();
+                                    bitmap.CacheOption = BitmapCacheOption.OnLoad;
+                                    bitmap.StreamSource = fs;
+                                    bitmap.DecodePixelWidth = currDControl.width;
 
-                                bitmap.EndInit();
-                                bitmap.Freeze();
-                            }
-                            return bitmap;
-                        });
+                                    bitmap.EndInit();
+                                    bitmap.Freeze();
+                                }
+                                return bitmap;
+                            });
+                        }
+                        catch (Exception ex)
+                        {
+                            Console.WriteLine("图片加载失败：" + imgUrl + " " + ex.Message);
+                            continue;
+                        }
                         ImageSource source = imageBrush;
                         btn.Dispatcher.Invoke(() =>
                         {
@@ -581,7 +600,7 @@ namespace Common.control
             marque_stackPanel.UpdateLayout();
             this.UpdateLayout();
             loadImage(0);
-            if (!currDControl.isNotShowImagesPoint)
+            if (list.Count > 0 && !currDControl.isNotShowImagesPoint)
             {
                 Set_Button_Active(pagePanel.Items[turnImageWhich], System.Drawing.Brushes.Black);
             }

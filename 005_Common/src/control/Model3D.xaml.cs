@@ -45,13 +45,6 @@ namespace Common.control
 
             InitializeComponent();
             Loading2();
-            _3dControl.PreviewMouseRightButtonDown += _3dControl_PreviewMouseRightButtonDown;
-            _3dControl.PreviewMouseRightButtonUp += _3dControl_PreviewMouseRightButtonUp;
-
-            _3dControl.PreviewTouchDown += _3dControl_PreviewTouchDown;
-            _3dControl.PreviewTouchUp += _3dControl_PreviewTouchUp;
-
-            this.MouseMove += this_MouseMove;
             this.Loaded += this_Loaded;
             this.Unloaded += this_Unloaded;
         }
@@ -70,6 +63,14 @@ namespace Common.control
         //加载附加属性
         private void this_Loaded(object sender, RoutedEventArgs e)
         {
+            // Added on every load, because Unloaded removes them and clears the model.
+            _3dControl.PreviewMouseRightButtonDown += _3dControl_PreviewMouseRightButtonDown;
+            _3dControl.PreviewMouseRightButtonUp += _3dControl_PreviewMouseRightButtonUp;
+
+            _3dControl.PreviewTouchDown += _3dControl_PreviewTouchDown;
+            _3dControl.PreviewTouchUp += _3dControl_PreviewTouchUp;
+
+            this.MouseMove += this_MouseMove;
             _3dControl.CameraController.Focusable = false;
             _3dControl.CameraRotationMode = CameraRotationMode.Turntable;
 
@@ -197,7 +198,6 @@ namespace Common.control
             _3dControl.PreviewTouchUp -= _3dControl_PreviewTouchUp;
 
             this.MouseMove -= this_MouseMove;
-            this.Loaded -= this_Loaded;
 
             model3D.Content = null;
             sb.Children.Clear();
@@ -226,11 +226,12 @@ namespace Common.control
             System.Threading.Thread.Sleep(500);
             ModelClass mc = (ModelClass)obj;
             ModelImporter mimp = new ModelImporter();
+            //在本线程读取并冻结模型，界面线程只负责显示
+            Model3DGroup m1 = mimp.Load(mc.objFullPath);
+            m1.Freeze();//高性能这句一定要加上去
             model3D.Dispatcher.BeginInvoke(new Action(() =>
             {
-                Model3DGroup m1 = mimp.Load(mc.objFullPath);
                 mc.model3D.Content = m1;
-                mc.model3D.Content.Freeze();//高性能这句一定要加上去
                 loadAnimation();
                 if (dispatcherContainer != null)
                 {

@@ -131,6 +131,10 @@ namespace Common.control
                 if (msg.message == "pauseScroll")
                 {
                     isReceivePauseScrollMessage = true;
+                    foreach (Storyboard item in storyboardList)
+                    {
+                        item.Pause();
+                    }
                 }
                 else if (msg.message == "playScroll")
                 {
@@ -224,6 +228,17 @@ namespace Common.control
             }
             if (!isDesigner)
             {
+                //updateElement/updateElementAttr再次填充时，先去掉上次加的事件
+                this.PreviewMouseDown -= this_PreviewMouseDown;
+                this.MouseMove -= this_PreviewMouseMove;
+                this.PreviewMouseUp -= this_PreviewMouseUp;
+                this.MouseLeave -= this_MouseLeave;
+                this.PreviewTouchDown -= this_TouchDown;
+                this.TouchMove -= this_TouchMove;
+                this.PreviewTouchUp -= this_PreviewTouchUp;
+                this.TouchLeave -= this_TouchLeave;
+                CompositionTarget.Rendering -= CompositionTarget_Rendering;
+
                 this.PreviewMouseDown += this_PreviewMouseDown;
                 this.MouseMove += this_PreviewMouseMove;
                 this.PreviewMouseUp += this_PreviewMouseUp;
@@ -276,6 +291,12 @@ namespace Common.control
         /// </summary>
         public void updateElement(Model.DControl currDControl, bool isDesign, List<TurnPictureImagesDto> list)
         {
+            //停掉原来的旋转动画
+            foreach (Storyboard item in storyboardList)
+            {
+                item.Stop();
+            }
+            storyboardList.Clear();
             //释放掉原来的图片句柄
             foreach (UIElement item in mainGrid.Children)
             {
@@ -312,6 +333,12 @@ namespace Common.control
             rot.Angle = currDControl.rotateAngle;
             this.RenderTransform = transformGroup;
 
+            //停掉原来的旋转动画
+            foreach (Storyboard item in storyboardList)
+            {
+                item.Stop();
+            }
+            storyboardList.Clear();
             //释放掉原来的图片句柄
             foreach (UIElement item in mainGrid.Children)
             {

@@ -166,6 +166,8 @@ namespace Common.control
             rotateTimer.Interval = TimeSpan.FromMilliseconds(10);
             rotateTimer.Tick += TimerOnTickRotateTimer;
 
+            //卸载时清空了图片和灯光，再次加载时从头装入
+            loadPageData();
             //开启定时器
             loadTimer.Start();
             if (currDControl.autoplay) rotateTimer.Start();
@@ -354,6 +356,7 @@ namespace Common.control
             rotateTimer.Stop();
 
             viewport.Children.Clear();
+            pictures.Clear();
             this.Resources.Clear();
 
             GC.Collect();
@@ -369,6 +372,7 @@ namespace Common.control
             rotateTimer.Stop();
 
             viewport.Children.Clear();
+            pictures.Clear();
             GC.Collect();
 
             loadPageData();
@@ -396,6 +400,7 @@ namespace Common.control
             rotateTimer.Stop();
 
             viewport.Children.Clear();
+            pictures.Clear();
             GC.Collect();
 
             loadPageData();

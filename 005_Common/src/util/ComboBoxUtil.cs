@@ -9,7 +9,7 @@ namespace Common.util
         {
             foreach (ComboBoxItem comboBoxItem in comboBox.Items)
             {
-                string val = comboBoxItem.Tag.ToString();
+                string val = comboBoxItem.Tag?.ToString();
                 if (val == currVal)
                 {
                     comboBoxItem.IsSelected = true;

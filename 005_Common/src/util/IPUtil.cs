@@ -17,15 +17,15 @@ namespace Common.util
         {
             //获取本地的IP地址
             string AddressIP = "";
-            // Returns the last IPv4 address found, or an empty string when none exists. A message
-            // box pops up for each address, blocking until it is dismissed.
+            // Returns the last IPv4 address found, or an empty string when none exists. Each address
+            // is written to the console.
             foreach (IPAddress _IPAddress in Dns.GetHostEntry(Dns.GetHostName()).AddressList)
             {
                 if (_IPAddress.AddressFamily.ToString() == "InterNetwork")
                 {
                     var localIP = Dns.GetHostName();//获取计算机名  
                     AddressIP = _IPAddress.ToString();
-                    MessageBox.Show(AddressIP);
+                    System.Console.WriteLine(AddressIP);
                 }
             }
 

@@ -23,11 +23,11 @@ namespace Common.util
                 // Aspose pages are numbered from 1. Only the first page sets the image size for
                 // every page.
                 Aspose.Pdf.Rectangle rectangle = pdf.Pages[1].GetPageRect(true);
-                double a = 960 / rectangle.Width;
-                double b = 1080 / rectangle.Height;
-                // Fits the first page into a 960x1080 box and changes only the scaled side. For a
-                // 595x842 page, b is about 1.283, so the width becomes 763 and the height stays
-                // screenHeight.
+                double a = deviceWidth / rectangle.Width;
+                double b = deviceHeight / rectangle.Height;
+                // Fits the first page into a half-screen-width by screen-height box and changes
+                // only the scaled side. On a 1920x1080 screen, for a 595x842 page, b is about 1.283,
+                // so the width becomes 763 and the height stays screenHeight.
                 if (a <= b)
                 {
                     deviceHeight = Convert.ToInt32(rectangle.Height * a);

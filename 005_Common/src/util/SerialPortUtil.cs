@@ -307,13 +307,22 @@ namespace Common.util
             if (dControlSerialPort.delayMs > 0)
                 System.Threading.Thread.Sleep(dControlSerialPort.delayMs);
 
-            if (dControlSerialPort.isHex)
+            // The port can close or time out after the checks above; the error is only written to
+            // the console, as in close, so this thread does not end the application.
+            try
             {
-                SendMessageOneHex(serialPort, dControlSerialPort.messageCode);
+                if (dControlSerialPort.isHex)
+                {
+                    SendMessageOneHex(serialPort, dControlSerialPort.messageCode);
+                }
+                else
+                {
+                    SendMessageOneASCII(serialPort, dControlSerialPort.messageCode);
+                }
             }
-            else
+            catch (Exception exc)
             {
-                SendMessageOneASCII(serialPort, dControlSerialPort.messageCode);
+                Console.WriteLine("串口发送异常：" + exc.Message);
             }
         }
         private static void SendMessageOneHex(SerialPort serialPort, string message)

@@ -33,8 +33,7 @@ namespace Common.util
                     pbe.Save(fs);
                     //关闭数据流
                     fs.Close();
-                    // Success and failure both end in the same FileUtil.notExistsShowDefault call,
-                    // with the shot path and the placeholder image path.
+                    // The shot path, or the placeholder image path if the file is missing.
                     return FileUtil.notExistsShowDefault(shotFilename, AppDomain.CurrentDomain.BaseDirectory + Common.Data.Params.ImageNotExists);
 
                 }
@@ -42,7 +41,9 @@ namespace Common.util
             catch (Exception e)
             {
                 Console.WriteLine("截图失败：" + e.Message);
-                return FileUtil.notExistsShowDefault(shotFilename, AppDomain.CurrentDomain.BaseDirectory + Common.Data.Params.ImageNotExists);
+                // The shot file may already exist, empty or half written, so a failure returns the
+                // placeholder image path itself.
+                return AppDomain.CurrentDomain.BaseDirectory + Common.Data.Params.ImageNotExists;
             }
 
         }
