@@ -73,13 +73,13 @@ namespace ShowBox.TCP
             else
             {
                 tcpClient.EndConnect(ar);
-                Thread fooReceiveThread = new Thread(ReciveMessage);
-                fooReceiveThread.Start();
+                Thread receiveThread = new Thread(ReceiveMessage);
+                receiveThread.Start();
             }
 
         }
 
-        private void ReciveMessage()
+        private void ReceiveMessage()
         {
             try
             {

@@ -108,8 +108,8 @@ namespace ShowBox.TCP
                 InnerMessageDto innerMessageDto = new InnerMessageDto();
                 innerMessageDto.tcpClient = tcpClient;
                 innerMessageDto.messageDto = messageDto;
-                Thread fooSendThread = new Thread(SendInnerMessageThreadFun);
-                fooSendThread.Start(innerMessageDto);
+                Thread sendThread = new Thread(SendInnerMessageThreadFun);
+                sendThread.Start(innerMessageDto);
 
             }
             catch (Exception e)
@@ -164,8 +164,8 @@ namespace ShowBox.TCP
                 outMessageDto.dControlTCP = dControlTCP;
                 outMessageDto.tcpClient = tcpClient;
 
-                Thread fooSendThread = new Thread(SendMessageOutThreadFun);
-                fooSendThread.Start(outMessageDto);
+                Thread sendThread = new Thread(SendMessageOutThreadFun);
+                sendThread.Start(outMessageDto);
 
             }
             catch (Exception e)

@@ -16,7 +16,7 @@ namespace ShowBox.UDP
 {
     public class UDPMessage
     {
-        public UdpClient updClient = null;
+        public UdpClient udpClient = null;
         private bool receiveLoop = true;
         private string ip = null;
         private int port = 0;
@@ -40,17 +40,17 @@ namespace ShowBox.UDP
             try
             {
                 var iep = new IPEndPoint(IPAddress.Parse(this.ip), this.port);
-                this.updClient = new UdpClient(iep);
+                this.udpClient = new UdpClient(iep);
                 #region 关闭UdpClient的reset行为
                 {
                     uint IOC_IN = 0x80000000;
                     uint IOC_VENDOR = 0x18000000;
                     uint SIO_UDP_CONNRESET = IOC_IN | IOC_VENDOR | 12;
-                    this.updClient.Client.IOControl((int)SIO_UDP_CONNRESET, new byte[] { Convert.ToByte(false) }, null);
+                    this.udpClient.Client.IOControl((int)SIO_UDP_CONNRESET, new byte[] { Convert.ToByte(false) }, null);
                 }
                 #endregion
-                Thread fooReceiveThread = new Thread(ReceiveMessage);
-                fooReceiveThread.Start();
+                Thread receiveThread = new Thread(ReceiveMessage);
+                receiveThread.Start();
                 Console.WriteLine("服务端建立");
             }
             catch (SocketException e)
@@ -89,7 +89,7 @@ namespace ShowBox.UDP
             {
                 while (receiveLoop)
                 {
-                    Byte[] buffer = updClient.Receive(ref iep);   //如果无数据传过来，recv会阻塞线程，程序止步于此
+                    Byte[] buffer = udpClient.Receive(ref iep);   //如果无数据传过来，recv会阻塞线程，程序止步于此
                     int bufferLen = buffer.Length;
                     if (bufferLen > 0)
                     {
@@ -210,7 +210,7 @@ namespace ShowBox.UDP
         internal void UnLoaded()
         {
             receiveLoop = false;
-            updClient?.Close();
+            udpClient?.Close();
         }
 
         /**

@@ -187,16 +187,16 @@ namespace ShowBox.UDP
                     PreviewWindow previewWindow = (PreviewWindow)window;
                     if (previewWindow.udpMessage != null)
                     {
-                        udpClient = previewWindow.udpMessage.updClient;
+                        udpClient = previewWindow.udpMessage.udpClient;
                         break;
                     }
                 }
                 else if (window is MainWindow)
                 {
-                    MainWindow mainWinow = (MainWindow)window;
-                    if (mainWinow.udpMessage != null)
+                    MainWindow mainWindow = (MainWindow)window;
+                    if (mainWindow.udpMessage != null)
                     {
-                        udpClient = mainWinow.udpMessage.updClient;
+                        udpClient = mainWindow.udpMessage.udpClient;
                         break;
                     }
                 }

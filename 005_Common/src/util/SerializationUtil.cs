@@ -39,11 +39,11 @@ namespace Common.util
         {
             DataContractJsonSerializer serializer = new DataContractJsonSerializer(typeof(T));
 
-            using (MemoryStream stream2 = new MemoryStream(Encoding.UTF8.GetBytes(json)))
+            using (MemoryStream stream = new MemoryStream(Encoding.UTF8.GetBytes(json)))
             {
                 // The result is null when the parsed object is not a T. A null json string throws
                 // in GetBytes before parsing.
-                T obj = serializer.ReadObject(stream2) as T;
+                T obj = serializer.ReadObject(stream) as T;
                 return obj;
             }
         }
