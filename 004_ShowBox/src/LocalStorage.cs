@@ -1,3 +1,4 @@
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO.Ports;
 using System.Media;
@@ -18,7 +19,7 @@ namespace ShowBox
         //没有窗口的UDPMessage时使用的发送端
         public UdpClient udpClient { get; set; }
         //对外TCP连接，键为 ip:port
-        public System.Collections.Concurrent.ConcurrentDictionary<string, TcpClient> tcpClientList { get; set; } = new System.Collections.Concurrent.ConcurrentDictionary<string, TcpClient>();
+        public ConcurrentDictionary<string, TcpClient> tcpClientList { get; set; } = new ConcurrentDictionary<string, TcpClient>();
         //已打开的串口
         public List<SerialPort> serialPortList { get; set; } = new List<SerialPort>();
         //TCP模式下的中转服务所在的屏幕（第一个屏幕）

@@ -5,6 +5,7 @@ using Common.util;
 using Model;
 using Model.dto;
 using System;
+using System.Collections.Concurrent;
 using System.Net;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
@@ -19,7 +20,7 @@ namespace ShowBox.TCP
     public class TCPUtil
     {
         //同一地址的对外连接一次只由一个发送线程查找和建立，不同地址互不等待
-        private static readonly System.Collections.Concurrent.ConcurrentDictionary<string, object> tcpClientOutLocks = new System.Collections.Concurrent.ConcurrentDictionary<string, object>();
+        private static readonly ConcurrentDictionary<string, object> tcpClientOutLocks = new ConcurrentDictionary<string, object>();
 
         public static void sendLinkMessageOrMessageCode(DControl newDControl, string messageCode, ScreenCfg toScreenCfg, PageTemplate currPageTemplate, TransitionPresenter currMainFrame, object sender, PageQueryString pageQueryString = null)
         {

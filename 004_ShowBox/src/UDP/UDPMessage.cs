@@ -181,12 +181,12 @@ namespace ShowBox.UDP
                                 { 
                                      if (this.screenCfg.id == messageDto.toScreenCfgId || messageDto.toScreenCfgId ==0)
                                      {
-                                            mainFrame?.Dispatcher.Invoke((Action)(() =>
+                                            mainFrame?.Dispatcher.Invoke(() =>
                                             {
                                                 PageTemplate currPageTemplate = this.mainFrame?.Content as PageTemplate;
                                                 if (currPageTemplate == null) return;
                                                 currPageTemplate.insertToPage.ReceiveMessageLinkTo(messageDto, this.screenCfg, currPageTemplate);
-                                            }));
+                                            });
                                     }
                                 }
 

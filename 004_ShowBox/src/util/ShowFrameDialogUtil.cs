@@ -85,8 +85,7 @@ namespace ShowBox.util
                 frameDialogBorder.BeginAnimation(Border.OpacityProperty, da0);
             }
 
-            TransformGroup transformGroup = new TransformGroup();
-            transformGroup = (TransformGroup)innerCanvas.RenderTransform;
+            TransformGroup transformGroup = (TransformGroup)innerCanvas.RenderTransform;
             ScaleTransform scaleTransform = TransformGroupUtil.GetScaleTransform(transformGroup);
 
             DoubleAnimation da = new DoubleAnimation(scaleTransform.ScaleY, scaleY, new Duration(TimeSpan.FromMilliseconds(300)));

@@ -190,7 +190,7 @@ namespace Common.control
             // A tick already queued when the control unloads finds the viewer gone.
             if (null == docViewer) return;
 
-            DispatcherTimer delayTimer = (DispatcherTimer)sender; delayTimer.Tick -= delay_Timer_Turn; delayTimer.Stop(); ;
+            DispatcherTimer delayTimer = (DispatcherTimer)sender; delayTimer.Tick -= delay_Timer_Turn; delayTimer.Stop();
             //滚动速度 0正常。1快。2-100速度依次变慢
             //页面速度需要反转,以符合userControl的速度定义。业务要求。**** 比如设置为90，教学视频的定义方法里滚动间隔为10ms
 
