@@ -55,12 +55,12 @@ namespace ShowBox.UDP
             }
             catch (SocketException e)
             {
-                if (e.ErrorCode == 10048)
+                if (e.SocketErrorCode == SocketError.AddressAlreadyInUse)
                 {
                     MessageBox.Show("软件打开了两次，请检查，或者重启电脑\r" + e.Message +
              e.ErrorCode);
                 }
-                else if (e.ErrorCode == 10049)
+                else if (e.SocketErrorCode == SocketError.AddressNotAvailable)
                 {
                     MessageBox.Show("设置 - 屏幕列表 - 编辑，请检查ip是否填写正确\r" + e.Message +
                 e.ErrorCode);
