@@ -68,9 +68,7 @@ namespace ShowBox.manage
                 // that id.
                 if (showInWhichCFrame > 0)
                 {
-                    PageTemplate seekPageTemplateTemp = seekPageTemplate(screenFirstPageTemplate, showInWhichCFrame);
-                    currAppPageTemplate = seekPageTemplateTemp;
-                    return currAppPageTemplate;
+                    return seekPageTemplate(screenFirstPageTemplate, showInWhichCFrame);
                 }
 
                 #endregion
@@ -80,7 +78,7 @@ namespace ShowBox.manage
                 // Any other value (zero or below, except -1) uses the C_Frame recorded on the
                 // given mainFrame. It falls back to the screen's first page when no usable tag or
                 // id exists.
-                object cfTag = ((FrameworkElement)mainFrame).Tag;
+                object cfTag = mainFrame.Tag;
                 if (cfTag == null || !(cfTag is CFrameTag))
                     return currAppPageTemplate;
 
@@ -129,12 +127,10 @@ namespace ShowBox.manage
 
                     // Each CFrame's mainFrame Tag is cast directly, so a Tag of another type
                     // throws here.
-                    CFrameTag cfTag = (CFrameTag)((FrameworkElement)cframe.mainFrame).Tag;
+                    CFrameTag cfTag = (CFrameTag)cframe.mainFrame.Tag;
 
                     if (cfTag.currDControl.id == showInWhichCFrame)
                     {
-                        PageTemplate pagetemp = (PageTemplate)cframe.mainFrame.Content;
-                        int page_id = pagetemp.dPage.id;
                         findPageTemplate = (PageTemplate)cframe.mainFrame.Content;
                         break;
                     }
@@ -142,7 +138,6 @@ namespace ShowBox.manage
                     {
 
                         PageTemplate pagetemp = (PageTemplate)cframe.mainFrame.Content;
-                        int page_id = pagetemp.dPage.id;
 
                         //子模版
                         findPageTemplate = seekPageTemplate(pagetemp, showInWhichCFrame);

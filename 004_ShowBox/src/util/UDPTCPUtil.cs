@@ -11,15 +11,15 @@ namespace ShowBox.util
         /// <summary>
         /// Mode 3 sends over TCP; every other mode value falls back to UDP.
         /// </summary>
-        public static void linkOrSendMessage(DControl newDControl, string messageCode, ScreenCfg toScreenCfg, PageTemplate pageTemplate1, Common.Transitions.TransitionPresenter mainFrame, object sender, PageQueryString pageQueryString = null)
+        public static void linkOrSendMessage(DControl newDControl, string messageCode, ScreenCfg toScreenCfg, PageTemplate currPageTemplate, Common.Transitions.TransitionPresenter mainFrame, object sender, PageQueryString pageQueryString = null)
         {
             if (App.localStorage.cfg.manyScreenCommunicationMode == 3)
             {
-                TCPUtil.sendLinkMessageOrMessageCode(newDControl, messageCode, toScreenCfg, pageTemplate1, mainFrame, sender, pageQueryString);
+                TCPUtil.sendLinkMessageOrMessageCode(newDControl, messageCode, toScreenCfg, currPageTemplate, mainFrame, sender, pageQueryString);
             }
             else
             {
-                UDPUtil.sendLinkMessageOrMessageCode(newDControl, messageCode, toScreenCfg, pageTemplate1, mainFrame, sender, pageQueryString);
+                UDPUtil.sendLinkMessageOrMessageCode(newDControl, messageCode, toScreenCfg, currPageTemplate, mainFrame, sender, pageQueryString);
             }
         }
 

@@ -13,7 +13,7 @@ namespace ShowBoxDesigner.MenuWin
     /// </summary>
     public partial class CfgUdpWindow : Window
     {
-        private readonly CfgUdpBll cfgTcpBll = new CfgUdpBll();
+        private readonly CfgUdpBll cfgUdpBll = new CfgUdpBll();
 
         public CfgUdpWindow()
         {
@@ -24,7 +24,7 @@ namespace ShowBoxDesigner.MenuWin
 
         private void loadPageData()
         {
-            var item = cfgTcpBll.get(1);
+            var item = cfgUdpBll.get(1);
             isEnabled.IsChecked = item.isEnabled;
             ip.Text = item.ip.ToString();
             port.Text = item.port.ToString();
@@ -42,25 +42,25 @@ namespace ShowBoxDesigner.MenuWin
                     return;
                 }
 
-                if (String.IsNullOrWhiteSpace(port.Text.ToString()))
+                if (String.IsNullOrWhiteSpace(port.Text))
                 {
                     System.Windows.MessageBox.Show("请填写端口号；");
                     return;
                 }
 
-                if (!DataUtil.isInt(port.Text.ToString()))
+                if (!DataUtil.isInt(port.Text))
                 {
                     System.Windows.MessageBox.Show("端口号必须是整数；");
                     return;
                 }
             }
 
-            var item = cfgTcpBll.get(1);
+            var item = cfgUdpBll.get(1);
             item.isEnabled = isEnabled.IsChecked.Value;
             item.ip = ip.Text;
             item.port = DataUtil.isInt(port.Text) ? int.Parse(port.Text) : item.port;
             item.isHex = isHex.IsChecked.Value;
-            cfgTcpBll.update(item);
+            cfgUdpBll.update(item);
             Close();
         }
 
